@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Vellelor.Printing.Pcl;
+using static Vellelor.Printing.Pcl;
 
 namespace Vellelor.Palettes
 {
@@ -14,7 +14,7 @@ namespace Vellelor.Palettes
 	using Vellelor.Configuration;
 	using Vellelor.Logic;
 	using Vellelor.Utilities;
-	using Vellelor.Printing.Pcl;
+	using static Vellelor.Printing.Pcl;
 
 	/// <summary>
 	/// Contains and implementation of <see cref="IContext"/> for the
@@ -67,7 +67,7 @@ namespace Vellelor.Palettes
 			// The measurement graphics supply the printer DPI for the session and the
 			// page-to-device transform used for every coordinate. Text measurement also depends on
 			// them.
-			this.context = settings.CreateMeasurementGraphics();
+			this.context = PrinterHelper.CreateMeasurementGraphics(settings);
 			this.writer = new Writer(stream);
 
 			// Initialize the caches
@@ -733,22 +733,22 @@ namespace Vellelor.Palettes
 		private static Dictionary<PaperKind, MediaSize> InitializeMediaSizes()
 		{
 			Dictionary<PaperKind, MediaSize> mediaSizes = new Dictionary<PaperKind, MediaSize>();
-			mediaSizes[PaperKind.Letter] = MediaSize.Number1;
-			mediaSizes[PaperKind.Legal] = MediaSize.Number2;
-			mediaSizes[PaperKind.A4] = MediaSize.Number3;
-			mediaSizes[PaperKind.Executive] = MediaSize.Number4;
-			mediaSizes[PaperKind.Ledger] = MediaSize.Number5;
-			mediaSizes[PaperKind.A3] = MediaSize.Number6;
-			mediaSizes[PaperKind.MonarchEnvelope] = MediaSize.Number8;
-			mediaSizes[PaperKind.C5Envelope] = MediaSize.Number9;
-			mediaSizes[PaperKind.DLEnvelope] = MediaSize.Number10;
-			mediaSizes[PaperKind.B4] = MediaSize.Number11;
-			mediaSizes[PaperKind.B5] = MediaSize.Number14;
-			mediaSizes[PaperKind.B5Envelope] = MediaSize.Number13;
-			mediaSizes[PaperKind.JapanesePostcard] = MediaSize.Number15;
-			mediaSizes[PaperKind.JapaneseDoublePostcard] = MediaSize.Number16;
-			mediaSizes[PaperKind.A5] = MediaSize.Number17;
-			mediaSizes[PaperKind.A6] = MediaSize.Number18;
+			mediaSizes[PaperKind.Letter] = MediaSize.LetterPaper;
+			mediaSizes[PaperKind.Legal] = MediaSize.LegalPaper;
+			mediaSizes[PaperKind.A4] = MediaSize.A4Paper;
+			mediaSizes[PaperKind.Executive] = MediaSize.ExecutivePaper;
+			mediaSizes[PaperKind.Ledger] = MediaSize.LedgerPaper;
+			mediaSizes[PaperKind.A3] = MediaSize.A3Paper;
+			mediaSizes[PaperKind.MonarchEnvelope] = MediaSize.MonarchEnvelope;
+			mediaSizes[PaperKind.C5Envelope] = MediaSize.C5Envelope;
+			mediaSizes[PaperKind.DLEnvelope] = MediaSize.DLEnvelope;
+			mediaSizes[PaperKind.B4] = MediaSize.JB4Paper;
+			mediaSizes[PaperKind.B5] = MediaSize.B5Paper;
+			mediaSizes[PaperKind.B5Envelope] = MediaSize.B5Envelope;
+			mediaSizes[PaperKind.JapanesePostcard] = MediaSize.JPostcard;
+			mediaSizes[PaperKind.JapaneseDoublePostcard] = MediaSize.JDoublePostcard;
+			mediaSizes[PaperKind.A5] = MediaSize.A5Paper;
+			mediaSizes[PaperKind.A6] = MediaSize.A6Paper;
 
 			return mediaSizes;
 		}
