@@ -1484,6 +1484,12 @@ namespace Vellelor.Logic
             printDocument.DocumentName = "IXVEVO Basic Color Match Palette";
             renderer = new StandardPaletteRenderer();
             history = new History();
+            // The pages bind to these before any step has run, so they start empty.
+            themeBuilder = new ThemeBuilder();
+            printers = new Printer[0];
+            baseThemes = new BaseTheme[0];
+            existingThemes = new string[0];
+            printerIndex = baseThemeIndex = existingThemeIndex = paperSourceIndex = paperTypeIndex = -1;
         }
 
         private static Predicate<Printer> CreatePrinterPredicate()
@@ -1651,7 +1657,7 @@ namespace Vellelor.Logic
             try
             {
                 paperSources = new PaperSource[printDocument.PrinterSettings.PaperSources.Count];
-                printDocument.PrinterSettings.PaperSources.CopyTo(paperSources, 0);
+                ((System.Collections.ICollection)printDocument.PrinterSettings.PaperSources).CopyTo(paperSources, 0);
                 PaperSource paperSource = printDocument.PrinterSettings.DefaultPageSettings.PaperSource;
                 // Sources are matched by RawKind so the printer's current default source is
                 // preselected, else the first, else -1.

@@ -144,10 +144,10 @@ namespace Vellelor.Logic.Pages {
 		/// <returns>
 		/// The controller's instance.
 		/// </returns>
-		Controller Controller {
+		Logic.Controller Controller {
 			// Null when the wizard's controller is of another type, which is why every override
 			// checks for null first.
-			get { return base.Controller as Controller; }
+			get { return base.Controller as Logic.Controller; }
 		}
 
 		/// <summary>

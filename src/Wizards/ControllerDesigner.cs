@@ -1,0 +1,11 @@
+using System.ComponentModel.Design;
+
+namespace Vellelor.Wizards
+{
+	/// <summary>
+	/// Adds no behaviour beyond ComponentDesigner.
+	/// </summary>
+	public class ControllerDesigner : ComponentDesigner
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace Vellelor.Wizards
+{
+	public enum StepDirection
+	{
+		Back,
+		Next
+	}
+}
