@@ -54,6 +54,41 @@ namespace Vellelor.Tests
             return this;
         }
 
+        /// <summary>
+        /// Leaves the current control, as a click elsewhere would, so its bindings are written.
+        /// </summary>
+        public WizardDriver Validate()
+        {
+            Form.Wizard.Page.ValidateChildren();
+            return this;
+        }
+
+        /// <summary>
+        /// Prints the palette and waits for the printing worker to finish.
+        /// </summary>
+        public WizardDriver Print()
+        {
+            Get<Button>("buttonPrint").PerformClick();
+            for (int i = 0; i < 600 && !Get<Button>("buttonPrint").Enabled; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
+            }
+            Application.DoEvents();
+            return this;
+        }
+
+        /// <summary>
+        /// Types the cell's row and column on Match Color.
+        /// </summary>
+        public WizardDriver Match(Palettes.Cell cell)
+        {
+            Get<TextBox>("textRow").Text = Controller.Renderer.RowConverter.ToString(cell.Row);
+            Get<TextBox>("textColumn").Text = Controller.Renderer.ColumnConverter.ToString(cell.Column);
+            Application.DoEvents();
+            return this;
+        }
+
         public T Get<T>(string name) where T : Control
         {
             return (T)Find(Form.Wizard.Page, name);

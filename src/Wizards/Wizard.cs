@@ -44,11 +44,8 @@ namespace Vellelor.Wizards
 				foreach (Page child in this.controller.Pages)
 				{
 					child.Controller = this.controller;
-					child.Visible = false;
 					child.Dock = DockStyle.Fill;
 					child.BindingContext = new BindingContext();
-					this.Controls.Add(child);
-					child.BringToFront();
 				}
 				this.ClearHistory();
 				this.page = null;
@@ -113,20 +110,22 @@ namespace Vellelor.Wizards
 
 		private void Show(Page next)
 		{
+			// Only the current page is a child, so no hidden page's controls are validated.
 			if (this.page != null)
 			{
-				this.page.Visible = false;
+				this.Controls.Remove(this.page);
 			}
 			this.page = next;
 			next.Activate(EventArgs.Empty);
 			next.ReadDataBindings();
-			next.Visible = true;
+			this.Controls.Add(next);
+			next.BringToFront();
 			UpdateNavigation();
 		}
 
 		private void navigation_NextEvent(object sender, EventArgs e)
 		{
-			this.ValidateChildren();
+			this.page.ValidateChildren();
 			if (this.navigation.Finish)
 			{
 				this.page.Commit(EventArgs.Empty);

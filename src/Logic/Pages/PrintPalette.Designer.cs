@@ -9,6 +9,7 @@ namespace Vellelor.Logic.Pages
         private Vellelor.Utilities.PreviewBox previewPalette;
         private System.Windows.Forms.ProgressBar progress;
         private System.Windows.Forms.Button buttonPrint;
+        private System.Windows.Forms.Button buttonSetup;
         private System.Windows.Forms.PictureBox picturePrinter;
         private System.Windows.Forms.Label labelPaperType;
         private System.Windows.Forms.Label labelPaperSource;
@@ -43,6 +44,7 @@ namespace Vellelor.Logic.Pages
             this.labelPrinting = new System.Windows.Forms.Label();
             this.previewPalette = new Vellelor.Utilities.PreviewBox();
             this.buttonPrint = new System.Windows.Forms.Button();
+            this.buttonSetup = new System.Windows.Forms.Button();
             this.picturePrinter = new System.Windows.Forms.PictureBox();
             this.labelPaperType = new System.Windows.Forms.Label();
             this.comboPaperSource = new Vellelor.Utilities.BetterComboBox();
@@ -84,6 +86,7 @@ namespace Vellelor.Logic.Pages
             this.panel.Controls.Add(this.panelPrinting);
             this.panel.Controls.Add(this.previewPalette);
             this.panel.Controls.Add(this.buttonPrint);
+            this.panel.Controls.Add(this.buttonSetup);
             this.panel.Controls.Add(this.picturePrinter);
             this.panel.Controls.Add(this.labelPaperType);
             this.panel.Controls.Add(this.comboPaperSource);
@@ -124,6 +127,14 @@ namespace Vellelor.Logic.Pages
             this.toolTip.SetToolTip(this.buttonPrint, resources.GetString("buttonPrint.ToolTip"));
             this.buttonPrint.UseVisualStyleBackColor = true;
             this.buttonPrint.Click += new System.EventHandler(this.buttonPrint_Click);
+            // 
+            // buttonSetup
+            // 
+            resources.ApplyResources(this.buttonSetup, "buttonSetup");
+            this.buttonSetup.Name = "buttonSetup";
+            this.toolTip.SetToolTip(this.buttonSetup, resources.GetString("buttonSetup.ToolTip"));
+            this.buttonSetup.UseVisualStyleBackColor = true;
+            this.buttonSetup.Click += new System.EventHandler(this.buttonSetup_Click);
             // 
             // picturePrinter
             // 

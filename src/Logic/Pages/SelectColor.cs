@@ -12,6 +12,11 @@ namespace Vellelor.Logic.Pages
   /// </summary>
   public class SelectColor : Vellelor.Wizards.Page
   {
+    /// <summary>
+    /// Set while the values are loaded from the controller, so loading them changes nothing.
+    /// </summary>
+    private bool loading;
+
     public SelectColor()
     {
       InitializeComponent();
@@ -28,9 +33,11 @@ namespace Vellelor.Logic.Pages
     {
       if(Controller != null && !Controller.SourceColor.IsEmpty)
       {
+        loading = true;
         numericRed.Value = Controller.SourceColor.R;
         numericGreen.Value = Controller.SourceColor.G;
         numericBlue.Value = Controller.SourceColor.B;
+        loading = false;
       }
       UpdateWarning();
     }
@@ -56,7 +63,7 @@ namespace Vellelor.Logic.Pages
 
     private void numeric_ValueChanged(object sender, EventArgs e)
     {
-      if(Controller != null && Visible)
+      if(Controller != null && !loading)
       {
         Controller.SourceColor = Color.FromArgb((int)numericRed.Value, (int)numericGreen.Value, (int)numericBlue.Value);
         panelSwatch.DataBindings[0].ReadValue();
