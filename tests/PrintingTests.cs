@@ -31,6 +31,8 @@ namespace Vellelor.Tests
             Assert.True(StandInPrinters.IndexOf(output, 0xC0, 2, 0xF8, 38) > 0, "manual feed media source");
             Assert.True(StandInPrinters.IndexOf(output, (byte)'s', (byte)'s', (byte)'y', 0xF8, 39) > 0, "glossy media type");
             Assert.True(StandInPrinters.IndexOf(output, 0xC0, 11, 0xF8, 120) > 0, "Adobe RGB colour treatment");
+            Assert.Equal(StringAlignment.Near, StringFormat.GenericTypographic.Alignment);
+            Assert.Equal(StringAlignment.Near, StringFormat.GenericTypographic.LineAlignment);
             PrinterHelper.SetPaperTypeIndex(document.PrinterSettings, 0);
         }
 

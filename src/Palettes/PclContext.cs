@@ -626,10 +626,9 @@ namespace Vellelor.Palettes
 		/// </summary>
 		private StringFormat GetStringFormat()
 		{
-			// GenericTypographic returns a new instance on each call, so changing it here does not
-			// affect other callers. Any alignment not listed in the switch keeps the MiddleRight
-			// default set below.
-			StringFormat format = StringFormat.GenericTypographic;
+			// A copy of GenericTypographic, so changing it here does not affect other callers.
+			// Any alignment not listed in the switch keeps the MiddleRight default set below.
+			StringFormat format = new StringFormat(StringFormat.GenericTypographic);
 			format.Alignment = StringAlignment.Far;
 			format.LineAlignment = StringAlignment.Center;
 
