@@ -52,6 +52,7 @@ namespace Vellelor
 					key.SetValue("ProgramName", "VELLELOR.exe", RegistryValueKind.String);
 					key.SetValue("ProgramDir", Application.StartupPath, RegistryValueKind.String);
 					key.SetValue("CurrentVersion", deployment.CurrentVersion.ToString(), RegistryValueKind.String);
+					key.Close();
 				}
 			}
 		}

@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 using Vellelor.Configuration;
 using Xunit;
 using Serialization = Vellelor.Configuration.Serialization;
@@ -30,6 +32,28 @@ namespace Vellelor.Tests
             Assert.Equal(string.Empty, device.PclConfiguration.Themes["Vivid"]);
             Assert.Equal(4, device.ThemesConfiguration.Themes.Length);
             Assert.Null(DevicesConfiguration.Instance.Devices["No Such Driver"]);
+        }
+
+        [Fact]
+        public void DevicesFileMayLeaveOutTheSharedLists()
+        {
+            // The program's own file is loaded first, so no other test reads the one written here.
+            Assert.NotNull(DevicesConfiguration.Instance.Devices["Vellelor PostScript Color"]);
+            string folder = Path.Combine(Path.GetTempPath(), "vellelor-devices-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Devices.xml"), "<DevicesConfiguration><Devices><Device Driver=\"Plain\"><ThemesConfiguration Ref=\"Shared\" /></Device></Devices></DevicesConfiguration>");
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                Device device = new DevicesFile().Devices["Plain"];
+                Assert.True(device.PclConfiguration.IsEmpty);
+                Assert.Empty(device.ThemesConfiguration.Themes);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
         }
 
         [Fact]
@@ -68,6 +92,13 @@ namespace Vellelor.Tests
             Assert.Equal("Foto", theme.GetName(new CultureInfo("de-AT")));
             Assert.Equal("Photo image", theme.GetName(new CultureInfo("fr-FR")));
             Assert.Equal("Photo", new Configuration.Theme(new Serialization.Theme { Id = "Photo" }).GetName(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// Loads Devices.xml from the current folder, as the program's own instance does.
+        /// </summary>
+        private class DevicesFile : DevicesConfiguration
+        {
         }
 
         private static Serialization.Entry Entry(string id, string value)

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Vellelor.Logic;
 using Vellelor.Properties;
+using Vellelor.Utilities;
 using Xunit;
 
 namespace Vellelor.Tests
@@ -136,6 +137,25 @@ namespace Vellelor.Tests
                 Assert.Equal("pageSelectPrinter", wizard.Page);
                 Assert.False(wizard.Controller.AddTheme);
                 Assert.False(wizard.Controller.IsModified);
+            }
+        }
+
+        [Fact]
+        public void PreviewBoxClipsAChildAddedLaterToItsTornOutline()
+        {
+            using (var form = new Form())
+            {
+                var box = new PreviewBox { Bounds = new Rectangle(0, 0, 100, 80) };
+                form.Controls.Add(box);
+                form.Show();
+                box.Refresh();
+                var child = new Panel { Bounds = new Rectangle(60, 10, 60, 20) };
+                box.Controls.Add(child);
+                box.Refresh();
+
+                // The right edge is torn, so it runs 5 pixels in from where the straight one ran.
+                Assert.True(child.Region.IsVisible(10, 5));
+                Assert.False(child.Region.IsVisible(36, 2));
             }
         }
     }

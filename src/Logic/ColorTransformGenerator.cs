@@ -397,7 +397,9 @@ namespace Vellelor.Logic
 			/// <returns>A hash number of this object.</returns>
 			public override int GetHashCode()
 			{
-				return ( this.colorInfo.GetHashCode() ^ this.nodes.GetHashCode() );
+				// Equal tables have equal node lists, so the node count keeps the hash consistent
+				// with Equals; the identity table has no nodes.
+				return ( this.nodes == null ? 0 : this.nodes.Length );
 			}
 		}
 
@@ -811,7 +813,7 @@ namespace Vellelor.Logic
 		/// <returns>The interpolated color.</returns>
 		private static Color InterpolateColor( TableInfo table, Color color )
 		{
-			Color result = Color.Empty;
+			Color result = color;
 			// Get initial nodes based on specified color
 			Cube cube = GetCube( 
 				NumberOfCubes * NumberOfCubes * ( color.R / NumberOfCubes ) 
@@ -847,7 +849,7 @@ namespace Vellelor.Logic
 					break;
 				}
 			}
-			// Stays Color.Empty if no tetrahedron contained the colour.
+			// Stays the colour itself if no tetrahedron contained it.
 			return result;
 		}
 
@@ -873,6 +875,12 @@ namespace Vellelor.Logic
 		{
 			double dA, HueDifPlus, HueDifMinus;
 			double alpha = 0;
+			// Every hue is turned so the old hue sits at 180, away from the 0/360 wrap, so the
+			// wedge and each mix of two hues below stay on one scale; the mapped hue is turned
+			// back before its colour is made.
+			double hueTurn = 180.0 - oldColor.Hue;
+			oldColor.Hue += hueTurn;
+			newColor.Hue += hueTurn;
 			// Wraps the hue shift into -180..180 and rewrites newColor.Hue as oldColor.Hue plus
 			// that shift, so both ends of the wedge use the same unwrapped hue scale.
 			dA = newColor.Hue - oldColor.Hue;
@@ -936,6 +944,7 @@ namespace Vellelor.Logic
 						int blue = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * k );
 						int nodeno = NumberOfNodes * NumberOfNodes * i + NumberOfNodes * j + k;
 						Vellelor.Utilities.HlsColor vellelorAdjusted = Vellelor.Utilities.HlsColor.FromRgb( red, green, blue );
+						vellelorAdjusted.Hue += hueTurn;
 						Vellelor.Utilities.HlsColor vellelorMappedG = vellelorAdjusted;
 						Vellelor.Utilities.HlsColor vellelorMappedL = vellelorAdjusted;
 
@@ -1175,6 +1184,7 @@ namespace Vellelor.Logic
 										vellelorMappedG.Hue = 60.0*Delta*LFIcang*dHueEdge/vellelorMappedG.Saturation + vellelorMappedL.Hue;
 									}
 								}
+								vellelorMappedG.Hue -= hueTurn;
 								Color color = vellelorMappedG.ToColor();
 
 								// The blended colour is pushed through the previous table, so this
@@ -1323,9 +1333,12 @@ namespace Vellelor.Logic
 									Vellelor.Utilities.HlsColor hlr = Vellelor.Utilities.HlsColor.FromColor( tables[iteration][i,j,k].Color );
 									hlr.Lightness = XX * hls.Lightness + YY * hlr.Lightness;
 									hlr.Saturation = XX * hls.Saturation + YY * hlr.Saturation;
-									// Hue is averaged linearly, so a pair across 0/360 such as 350
-									// and 10 blends through 180.
-									hlr.Hue = XX * hls.Hue + YY * hlr.Hue;
+									// Hue is averaged the short way round, so a pair across 0/360
+									// such as 350 and 10 blends through 0.
+									double hueShift = hls.Hue - hlr.Hue;
+									if( hueShift > 180 ) hueShift -= 360;
+									if( hueShift < -180 ) hueShift += 360;
+									hlr.Hue = hlr.Hue + XX * hueShift;
 									tables[iteration][i,j,k].Color = hlr.ToColor();
 								}
 								else

@@ -661,15 +661,10 @@ namespace Vellelor.Logic
             {
                 if (sourceColor != value)
                 {
-                    // Navigation is refreshed only when the color goes from or to empty, since
-                    // only that changes what Next allows; a change between two non-empty colors
-                    // skips it.
-                    bool update = sourceColor.IsEmpty || value.IsEmpty;
+                    // Next depends on the color's alpha and on whether a transform can be made
+                    // from it, so any change refreshes navigation.
                     sourceColor = value;
-                    if (update)
-                    {
-                        UpdateNavigation();
-                    }
+                    UpdateNavigation();
                 }
             }
         }
@@ -1708,8 +1703,7 @@ namespace Vellelor.Logic
             {
                 if (components != null)
                 {
-                    // The pages are disposed only when components is not null, together with the
-                    // print document.
+                    // The pages go together with the print document.
                     components.Dispose();
                     // Pages
                     pageWelcome.Dispose();
@@ -1738,6 +1732,7 @@ namespace Vellelor.Logic
         /// </summary>
         private void InitializeComponent()
         {
+            components = new Container();
             headerLayouter = new HeaderLayouter();
             watermarkLayouter = new WatermarkLayouter();
             pageWelcome = new Pages.Welcome();

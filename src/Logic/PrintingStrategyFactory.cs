@@ -58,10 +58,14 @@ namespace Vellelor.Logic {
 				// print is done through StandardPrintController so that no status dialog is shown
 				printDocument.PrintController = new StandardPrintController();
 				printDocument.PrintPage += PrintPage;
-				printDocument.Print();
-				// Unhooking after printing stops a reused document from firing this handler twice
-				// on the next job.
-				printDocument.PrintPage -= PrintPage;
+				try {
+					printDocument.Print();
+				}
+				finally {
+					// Unhooking after printing, even a failed one, stops a reused document from
+					// firing this handler twice on the next job.
+					printDocument.PrintPage -= PrintPage;
+				}
 			}
 
 			/// <summary>

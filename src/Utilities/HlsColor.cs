@@ -356,13 +356,9 @@ namespace Vellelor.Utilities {
 		/// </summary>
 		/// <param name="obj">The color to compare.</param>
 		/// <returns>
-		/// True if the two color are identical; otherwise, false.
+		/// True if the two colors are equal within a rounding error; otherwise, false.
 		/// </returns>
 		public override bool Equals(object obj) {
-			if (!base.Equals(obj)) {
-				return false;
-			}
-
 			if (!(obj is HlsColor)) {
 				return false;
 			}

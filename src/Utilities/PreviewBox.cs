@@ -59,9 +59,11 @@ namespace Vellelor.Utilities
 		{
 			base.OnControlAdded(e);
 
-			// The new control is clipped at once to the outline as it stands now.
-			PreviewBox.UpdateControlRegion(e.Control, this.graphicsPath);
+			// The new control is clipped at once to the inner outline as it stands now; the next
+			// paint rebuilds the outline around it.
+			PreviewBox.UpdateControlRegion(e.Control, this.controlsPath);
 			this.RequestUpdateEdges();
+			this.RequestUpdatePath();
 		}
 
 		protected override void OnControlRemoved(ControlEventArgs e)
@@ -72,6 +74,7 @@ namespace Vellelor.Utilities
 			// this sheet's shape.
 			PreviewBox.ClearControlRegion(e.Control);
 			this.RequestUpdateEdges();
+			this.RequestUpdatePath();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -388,6 +391,12 @@ namespace Vellelor.Utilities
 			if (disposing && (this.components != null))
 			{
 				this.components.Dispose();
+			}
+
+			if (disposing)
+			{
+				this.graphicsPath.Dispose();
+				this.controlsPath.Dispose();
 			}
 
 			base.Dispose(disposing);

@@ -113,10 +113,7 @@ namespace Vellelor.Logic.Pages
         string text = textRow.Text;
         if(textRow.SelectionLength != 0)
           text = text.Remove(textRow.SelectionStart, textRow.SelectionLength);
-        if(textRow.SelectionStart > 0)
-          text = text.Insert(textRow.SelectionStart, e.KeyChar.ToString());
-        else
-          text = text + e.KeyChar;
+        text = text.Insert(textRow.SelectionStart, e.KeyChar.ToString());
         if(Controller != null)
           e.Handled = !IsRowValid(text);
       }
@@ -128,10 +125,7 @@ namespace Vellelor.Logic.Pages
         string text = textColumn.Text;
         if(textColumn.SelectionLength != 0)
           text = text.Remove(textColumn.SelectionStart, textColumn.SelectionLength);
-        if(textColumn.SelectionStart > 0)
-          text = text.Insert(textColumn.SelectionStart, e.KeyChar.ToString());
-        else
-          text = text + e.KeyChar;
+        text = text.Insert(textColumn.SelectionStart, e.KeyChar.ToString());
         if(Controller != null)
           e.Handled = !IsColumnValid(text);
       }
@@ -236,7 +230,7 @@ namespace Vellelor.Logic.Pages
     }
     private string FormatRowValueText(Cell cell)
     {
-      return cell.Column >= 0 ? palette.Renderer.RowConverter.ToString(cell.Row) : emptyValueText;
+      return cell.Row >= 0 ? palette.Renderer.RowConverter.ToString(cell.Row) : emptyValueText;
     }
     private string FormatColumnValueText(Cell cell)
     {

@@ -153,6 +153,10 @@ namespace Vellelor.Logic.Pages
         private void StartPrinting()
         {
             ResetPrinting();
+            // A failure shown by an earlier print no longer applies, and Next waits for this one.
+            labelError.Visible = false;
+            if (Controller != null)
+                Controller.UpdateNavigation();
 
             // RunWorkerAsync throws while the worker is busy, so the button stays disabled until
             // StopPrinting.

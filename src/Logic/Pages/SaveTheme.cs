@@ -172,9 +172,9 @@ namespace Vellelor.Logic.Pages
             if (!Char.IsControl(e.KeyChar))
             {
                 // KeyPress fires before the text changes, so the candidate replaces the selection
-                // and appends the key. For example, "Dark" with "ar" selected plus 'x' gives
-                // "Dkx". Control keys such as Backspace skip this check.
-                string newText = comboTheme.Text.Remove(comboTheme.SelectionStart, comboTheme.SelectionLength) + e.KeyChar;
+                // with the key. For example, "Dark" with "ar" selected plus 'x' gives "Dxk".
+                // Control keys such as Backspace skip this check.
+                string newText = comboTheme.Text.Remove(comboTheme.SelectionStart, comboTheme.SelectionLength).Insert(comboTheme.SelectionStart, e.KeyChar.ToString());
 
                 if (Controller != null)
                 {

@@ -68,7 +68,6 @@ namespace Vellelor.Logic.Pages
         Controller.SourceColor = Color.FromArgb((int)numericRed.Value, (int)numericGreen.Value, (int)numericBlue.Value);
         panelSwatch.DataBindings[0].ReadValue();
         UpdateWarning();
-        Controller.UpdateNavigation();
       }
     }
 
