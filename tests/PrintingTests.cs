@@ -1,8 +1,12 @@
 using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Drawing.Printing;
 using System.Text;
+using System.Text.RegularExpressions;
 using Vellelor.Logic;
 using Vellelor.Palettes;
+using Vellelor.Properties;
 using Vellelor.Utilities;
 using Xunit;
 
@@ -34,6 +38,48 @@ namespace Vellelor.Tests
             Assert.Equal(StringAlignment.Near, StringFormat.GenericTypographic.Alignment);
             Assert.Equal(StringAlignment.Near, StringFormat.GenericTypographic.LineAlignment);
             PrinterHelper.SetPaperTypeIndex(document.PrinterSettings, 0);
+        }
+
+        [Fact]
+        public void PclPagesStartFromTheDefaultsAndCustomPaperKeepsItsSize()
+        {
+            var settings = new PrinterSettings { PrinterName = StandInPrinters.Pcl };
+            settings.DefaultPageSettings.PaperSize = new PaperSize("Custom", 850, 1400);
+            Settings.Default.PclComments = true;
+            string output;
+            try
+            {
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    IContext context = new PclContext(settings, stream, new PrintConfiguration(new BaseTheme("Vivid")));
+                    context.BeginDocument();
+                    for (int page = 0; page < 2; page++)
+                    {
+                        context.BeginPage();
+                        context.FillRectangle(new RectangleF(10, 10, 20, 20));
+                        context.EndPage();
+                    }
+                    context.BeginPage();
+                    context.SelectStringAlignment(ContentAlignment.TopLeft);
+                    context.DrawString("", new RectangleF(100, 100, 200, 100));
+                    context.DrawString("A", new RectangleF(100, 100, 200, 100));
+                    context.EndPage();
+                    context.EndDocument();
+                    ((System.IDisposable)context).Dispose();
+                    output = Encoding.ASCII.GetString(stream.ToArray());
+                }
+            }
+            finally
+            {
+                Settings.Default.PclComments = false;
+            }
+
+            Assert.Equal(3, Regex.Matches(output, Regex.Escape("(SetBrushSource: \"Color [Black]\")")).Count);
+            // 8.5 by 14 inches, in tenths of a millimetre.
+            Assert.Contains(Encoding.ASCII.GetString(new byte[] { 0xD1, 0x6F, 0x08, 0xE4, 0x0D, 0xF8, 47 }), output);
+            Match text = Regex.Match(output, "DrawString: \"A\" at \"\\{X=([0-9.]+)");
+            Assert.True(text.Success);
+            Assert.InRange(double.Parse(text.Groups[1].Value, CultureInfo.InvariantCulture), 99, 110);
         }
 
         [Fact]

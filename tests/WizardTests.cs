@@ -1,6 +1,8 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Vellelor.Logic;
+using Vellelor.Palettes;
 using Vellelor.Properties;
 using Vellelor.Utilities;
 using Xunit;
@@ -156,6 +158,22 @@ namespace Vellelor.Tests
                 // The right edge is torn, so it runs 5 pixels in from where the straight one ran.
                 Assert.True(child.Region.IsVisible(10, 5));
                 Assert.False(child.Region.IsVisible(36, 2));
+            }
+        }
+
+        [Fact]
+        public void PaletteControlPassesMouseButtonsOnWhenNothingCanBeSelected()
+        {
+            using (var control = new PaletteControl { Selectable = false })
+            {
+                int pressed = 0, released = 0;
+                control.MouseDown += delegate { pressed++; };
+                control.MouseUp += delegate { released++; };
+                var e = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+                Assert.Equal(1, pressed);
+                Assert.Equal(1, released);
             }
         }
     }

@@ -165,11 +165,17 @@ namespace Vellelor.Palettes
 				}
 
 				// Clamps the centre hue so two hue steps either way stay within 30 degrees of the
-				// base hue.
-				if(actual.Hue + 2.0 * dH > baseHls.Hue + 30 - Epsilon)
-					actual.Hue = baseHls.Hue + 30 - 2.0 * dH;
-				if(actual.Hue - 2.0 * dH < baseHls.Hue - 30 - Epsilon)
-					actual.Hue = baseHls.Hue - 30 + 2.0 * dH;
+				// base hue, measured the short way round, so 355 against 5 counts as -5.
+				double centerHue = actual.Hue;
+				if(centerHue - baseHls.Hue > 180)
+					centerHue -= 360;
+				if(centerHue - baseHls.Hue < -180)
+					centerHue += 360;
+				if(centerHue + 2.0 * dH > baseHls.Hue + 30 - Epsilon)
+					centerHue = baseHls.Hue + 30 - 2.0 * dH;
+				if(centerHue - 2.0 * dH < baseHls.Hue - 30 - Epsilon)
+					centerHue = baseHls.Hue - 30 + 2.0 * dH;
+				actual.Hue = centerHue;
 				
 				
 
@@ -183,7 +189,7 @@ namespace Vellelor.Palettes
 						temp.Lightness = actual.Lightness - (i + j) * dL;
 						for(int k = -2; k < 3; k++)
 						{
-							temp.Hue = media.Hue + k * dH;
+							temp.Hue = actual.Hue + k * dH;
 
 							Cell c = GetLocation(i, j, n);
 							Color color;

@@ -7,7 +7,7 @@ namespace Vellelor.Palettes
 {
     /// <summary>
     /// Passes IContext drawing calls to a Graphics that it does not own. Disposing releases only
-    /// the font, brush and pen, never the Graphics.
+    /// the font, brush, pen and string format, never the Graphics.
     /// </summary>
     public sealed class GraphicsContext : IContext, IDisposable
     {
@@ -55,6 +55,7 @@ namespace Vellelor.Palettes
         {
             // The height is in pixels rather than points, so the text size follows the renderer's
             // own layout units.
+            font.Dispose();
             font = new Font(family, height, GraphicsUnit.Pixel);
         }
 
@@ -111,11 +112,13 @@ namespace Vellelor.Palettes
 
         void IContext.SelectBrush(Color color)
         {
+            brush.Dispose();
             brush = new SolidBrush(color);
         }
 
         void IContext.SelectPen(Color color, float width)
         {
+            pen.Dispose();
             pen = new Pen(color, width);
             // Round caps on both ends and on dashes make arcs and lines end smoothly.
             pen.SetLineCap(LineCap.Round, LineCap.Round, DashCap.Round);
@@ -189,6 +192,7 @@ namespace Vellelor.Palettes
                     {
                         pen.Dispose();
                     }
+                    stringFormat.Dispose();
                 }
                 graphics = null;
             }

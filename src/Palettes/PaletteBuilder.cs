@@ -145,8 +145,9 @@ namespace Vellelor.Palettes {
 		/// <param name="endRow">The stop row of the group.</param>
 		/// <param name="endColumn">The stop column of the group.</param>
 		public void AddGroup(int startRow, int startColumn, int endRow, int endColumn) {
-			// Rectangle takes x before y, so the column comes first.
-			groups.Add(new Palette.Group(new Drawing.Rectangle(startColumn, startRow, startColumn + endColumn, startRow + endRow)));
+			// Rectangle takes x before y, so the column comes first. The end row and column are
+			// the group's last, so Right and Bottom name them.
+			groups.Add(new Palette.Group(new Drawing.Rectangle(startColumn, startRow, endColumn - startColumn, endRow - startRow)));
 		}
 
 		/// <summary>
@@ -179,7 +180,9 @@ namespace Vellelor.Palettes {
 					left = Math.Min(left, column);
 					width = Math.Max(width, column);
 				}
-				groups.Add(new Palette.Group(new Drawing.Rectangle(left, top, left + width, top + height), currentGroup.ToArray()));
+				// width and height hold the largest column and row, so the bounds end on them as
+				// AddGroup's do.
+				groups.Add(new Palette.Group(new Drawing.Rectangle(left, top, width - left, height - top), currentGroup.ToArray()));
 				// Later SetColor calls no longer join this group. Without an open group this
 				// method does nothing.
 				currentGroup = null;

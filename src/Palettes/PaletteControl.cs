@@ -85,11 +85,12 @@ namespace Vellelor.Palettes
             {
                 if (selectable != value)
                 {
-                    // This runs only when switching off. The hover outline is painted only while
-                    // selectable, so its area is repainted to remove it.
+                    // This runs only when switching off. The hover outline and the hand cursor
+                    // belong to selecting, so the outline's area is repainted to remove it.
                     if (selectable)
                     {
                         Invalidate(this.hoveredCell);
+                        this.Cursor = Cursors.Default;
                     }
                     selectable = value;
                 }
@@ -130,9 +131,9 @@ namespace Vellelor.Palettes
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
             if (selectable && measurements != null)
             {
-                base.OnMouseDown(e);
                 Cell cell = measurements.GetCellAtPoint(e.Location);
                 // Remembers whether the press began on an allowed cell. A press anywhere else
                 // cannot end in a selection.
@@ -182,9 +183,9 @@ namespace Vellelor.Palettes
             // Capture is set by a press on this control, so a release that follows a press
             // elsewhere is ignored. A release over a different allowed cell than the one pressed
             // selects that cell.
+            base.OnMouseUp(e);
             if (selectable && selectionTracking && measurements != null && Capture)
             {
-                base.OnMouseUp(e);
                 Cell cell = measurements.GetCellAtPoint(e.Location);
                 if (IsCellColorValid(cell))
                 {

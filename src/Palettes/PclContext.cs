@@ -113,14 +113,13 @@ namespace Vellelor.Palettes
 				parameters.Orientation = Orientation.Portrait;
 
 				MediaSize mediaSize;
-				// PaperSize width and height are in hundredths of an inch, so a size of 850 x 1100
-				// becomes 8 x 11 inches. Integer division drops the fraction, so 8.5 inches
-				// becomes 8.
+				// PaperSize width and height are in hundredths of an inch, and a custom size is sent
+				// in tenths of a millimetre, so a size of 850 x 1100 becomes 2159 x 2794.
 				if(mediaSizes.TryGetValue(settings.DefaultPageSettings.PaperSize.Kind, out mediaSize))
 					parameters.MediaSize = mediaSize;
 				else
-					parameters.SetCustomMediaSize(new Size(settings.DefaultPageSettings.PaperSize.Width / 100,
-						settings.DefaultPageSettings.PaperSize.Height / 100), Printing.Pcl.Units.Inch);
+					parameters.SetCustomMediaSize(new Size(settings.DefaultPageSettings.PaperSize.Width * 254 / 100,
+						settings.DefaultPageSettings.PaperSize.Height * 254 / 100), Printing.Pcl.Units.TenthsOfAMillimeter);
 
 				if(device != null)
 				{
@@ -156,6 +155,10 @@ namespace Vellelor.Palettes
 				// Start a new page
 				this.writer.BeginPage(parameters);
 			}
+
+			// A new page starts from the printer's defaults, so nothing selected on an earlier
+			// page counts as sent.
+			this.selectedValues = new Cache<Elements>();
 
 			// Set the clip mode
 			this.writer.SetClipMode(ClipMode.NonZeroWinding);
@@ -232,8 +235,9 @@ namespace Vellelor.Palettes
 		void IContext.DrawString(string text, RectangleF bounds)
 		{
 			// When no font is present, the text is dropped without any error. SetCurrentDefaults
-			// always provides a font, so this guard only matters if that entry is removed.
-			if(this.currentValues.HasValue(Elements.Font) == true)
+			// always provides a font, so this guard only matters if that entry is removed. An
+			// empty string has no characters to place and draws nothing.
+			if(this.currentValues.HasValue(Elements.Font) == true && text.Length > 0)
 			{
 				float[] spacing;
 				PointF textLocation = GetTextLocation(text, bounds, out spacing);
@@ -382,7 +386,9 @@ namespace Vellelor.Palettes
 		#region IDisposable Members
 
 		void IDisposable.Dispose()
-		{ /* Nothing special required here */ }
+		{
+			this.context.Dispose();
+		}
 
 		#endregion
 
@@ -635,6 +641,10 @@ namespace Vellelor.Palettes
 			ContentAlignment alignment = currentValues.GetValue<ContentAlignment>(Elements.StringAlignment);
 			switch(alignment)
 			{
+				case ContentAlignment.TopLeft:
+					format.Alignment = StringAlignment.Near;
+					format.LineAlignment = StringAlignment.Near;
+					break;
 				case ContentAlignment.TopRight:
 					format.Alignment = StringAlignment.Far;
 					format.LineAlignment = StringAlignment.Near;
@@ -703,6 +713,7 @@ namespace Vellelor.Palettes
 
 			Region[] regions = context.MeasureCharacterRanges(text,
 				font, bounds, format);
+			format.Dispose();
 
 			// Calculate the required distance to align to the alignment
 			float ceiling = font.FontFamily.GetCellAscent(font.Style) /
@@ -710,8 +721,8 @@ namespace Vellelor.Palettes
 				font.Size;
 
 			PointF location, regionLocation;
-			// The first character's box sets the text position. For an empty string there is no
-			// region, and indexing it fails.
+			// The first character's box sets the text position. DrawString passes no empty string,
+			// so there is always one.
 			RectangleF regionBounds = regions[0].GetBounds(this.context);
 			regionLocation = regionBounds.Location;
 			location = regionLocation;
@@ -721,7 +732,10 @@ namespace Vellelor.Palettes
 			location.Y += ceiling;
 
 			for(int i = 0; i < regions.Length; i++)
+			{
 				xSpacing[i] = TransformX(regions[i].GetBounds(this.context).Width);
+				regions[i].Dispose();
+			}
 
 			return Transform(location);
 		}
