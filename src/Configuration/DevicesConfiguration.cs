@@ -96,18 +96,18 @@ namespace Vellelor.Configuration
       }
     }
 
-    private static void FindParentThemesConfiguration(Serialization.ThemesConfiguration themesConfigruation, Serialization.DevicesConfiguration devicesConfiguration)
+    private static void FindParentThemesConfiguration(Serialization.ThemesConfiguration themesConfiguration, Serialization.DevicesConfiguration devicesConfiguration)
     {
-      if (themesConfigruation != null && !string.IsNullOrEmpty(themesConfigruation.Ref))
+      if (themesConfiguration != null && !string.IsNullOrEmpty(themesConfiguration.Ref))
       {
-        int parentIndex = Array.FindIndex(devicesConfiguration.ThemesConfigurations, CreateThemesConfigurationPredicate(themesConfigruation.Ref));
+        int parentIndex = Array.FindIndex(devicesConfiguration.ThemesConfigurations, CreateThemesConfigurationPredicate(themesConfiguration.Ref));
         if (parentIndex >= 0)
         {
-          themesConfigruation.Parent = devicesConfiguration.ThemesConfigurations[parentIndex];
+          themesConfiguration.Parent = devicesConfiguration.ThemesConfigurations[parentIndex];
         }
         else
         {
-          Trace.WriteLineIf(Settings.Default.DevicesDiagnoctics, string.Format("Invalid PCL configuration reference {0}", themesConfigruation.Ref));
+          Trace.WriteLineIf(Settings.Default.DevicesDiagnoctics, string.Format("Invalid PCL configuration reference {0}", themesConfiguration.Ref));
         }
       }
     }
@@ -148,7 +148,7 @@ namespace Vellelor.Configuration
 
     private static Predicate<Serialization.ThemesConfiguration> CreateThemesConfigurationPredicate(string name)
     {
-      return delegate(Serialization.ThemesConfiguration pclConfiguration) { return string.Equals(pclConfiguration.Name, name, StringComparison.InvariantCultureIgnoreCase); };
+      return delegate(Serialization.ThemesConfiguration themesConfiguration) { return string.Equals(themesConfiguration.Name, name, StringComparison.InvariantCultureIgnoreCase); };
     }
 
     /// <summary>

@@ -1365,7 +1365,7 @@ namespace Vellelor.Logic
         /// <summary>
         /// Rolls back choice to repeat multimatch.
         /// </summary>
-        public void RollbackRepeatTheme()
+        public void RollbackRepeatMatch()
         {
             history.Pop();
         }

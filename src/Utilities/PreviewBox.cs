@@ -252,13 +252,13 @@ namespace Vellelor.Utilities
 			GraphicsPath offsetPath,
 			PointF startPoint,
 			PointF endPoint,
-			bool edgeBroaken,
+			bool edgeBroken,
 			float offset)
 		{
 			float deltaX = endPoint.X - startPoint.X;
 			float deltaY = endPoint.Y - startPoint.Y;
 
-			if (!edgeBroaken)
+			if (!edgeBroken)
 			{
 				path.AddLine(startPoint, endPoint);
 

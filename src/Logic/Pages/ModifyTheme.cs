@@ -192,7 +192,7 @@ namespace Vellelor.Logic.Pages {
 			// Retrieval can come before any CacheVirtualItems call, or after OnActivate cleared
 			// the cache.
 			if (replacementItemsCache == null) {
-				CreatelItemsCache();
+				CreateItemsCache();
 			}
 
 			// e.ItemIndex is below VirtualListSize. That matches the cache length only while
@@ -237,7 +237,7 @@ namespace Vellelor.Logic.Pages {
 		[SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0"), SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1")]
 		void listReplacements_CacheVirtualItems(object sender, System.Windows.Forms.CacheVirtualItemsEventArgs e) {
 			// The requested range is not used; the whole cache and all swatches are rebuilt.
-			CreatelItemsCache();
+			CreateItemsCache();
 		}
 
 		/// <summary>
@@ -258,7 +258,7 @@ namespace Vellelor.Logic.Pages {
 		/// <summary>
 		/// Creates the cache for the underlying target items.
 		/// </summary>
-		void CreatelItemsCache() {
+		void CreateItemsCache() {
 			System.Collections.ObjectModel.ReadOnlyCollection<Replacement> replacements = Controller.Replacements;
 
 			// Create image list. We cannot use the reference list from

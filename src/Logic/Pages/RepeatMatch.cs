@@ -40,7 +40,7 @@ namespace Vellelor.Logic.Pages
     protected override void OnRollback(EventArgs e)
     {
       if(Controller != null)
-        Controller.RollbackRepeatTheme();
+        Controller.RollbackRepeatMatch();
     }
     private new Controller Controller
     {

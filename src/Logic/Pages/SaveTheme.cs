@@ -129,7 +129,7 @@ namespace Vellelor.Logic.Pages
                 this.comboTheme.EndUpdate();
                 // Rebinding the list can change the combo text, so the warning is re-evaluated
                 // afterwards.
-                UpdateOwerwrittenLabel();
+                UpdateOverwrittenLabel();
             }
         }
 
@@ -187,10 +187,10 @@ namespace Vellelor.Logic.Pages
 
         private void comboTheme_TextChanged(object sender, EventArgs e)
         {
-            UpdateOwerwrittenLabel();
+            UpdateOverwrittenLabel();
         }
 
-        private void UpdateOwerwrittenLabel()
+        private void UpdateOverwrittenLabel()
         {
             if (Controller != null)
             {
