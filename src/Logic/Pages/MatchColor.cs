@@ -297,7 +297,7 @@ namespace Vellelor.Logic.Pages
       this.labelHoveredRow = new System.Windows.Forms.Label();
       this.panelPalette = new System.Windows.Forms.Panel();
       this.toolTip = new System.Windows.Forms.ToolTip(this.components);
-      this.label1 = new System.Windows.Forms.Label();
+      this.labelPalette = new System.Windows.Forms.Label();
       this.groupSelected.SuspendLayout();
       this.panel.SuspendLayout();
       this.groupHovered.SuspendLayout();
@@ -465,7 +465,7 @@ namespace Vellelor.Logic.Pages
       // 
       resources.ApplyResources(this.panelPalette, "panelPalette");
       this.panelPalette.BackColor = System.Drawing.Color.White;
-      this.panelPalette.Controls.Add(this.label1);
+      this.panelPalette.Controls.Add(this.labelPalette);
       this.panelPalette.Controls.Add(this.palette);
       this.panelPalette.Name = "panelPalette";
       // 
@@ -473,12 +473,12 @@ namespace Vellelor.Logic.Pages
       // 
       this.toolTip.ShowAlways = true;
       // 
-      // label1
+      // labelPalette
       // 
-      resources.ApplyResources(this.label1, "label1");
-      this.label1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-      this.label1.ForeColor = System.Drawing.SystemColors.GrayText;
-      this.label1.Name = "label1";
+      resources.ApplyResources(this.labelPalette, "labelPalette");
+      this.labelPalette.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+      this.labelPalette.ForeColor = System.Drawing.SystemColors.GrayText;
+      this.labelPalette.Name = "labelPalette";
       // 
       // MatchColor
       // 
@@ -525,7 +525,7 @@ namespace Vellelor.Logic.Pages
     private Label labelRgbValue;
     private System.Windows.Forms.Label labelWarning;
     private System.Windows.Forms.ToolTip toolTip;
-    private System.Windows.Forms.Label label1;
+    private System.Windows.Forms.Label labelPalette;
     #endregion
   }
 }
