@@ -559,12 +559,12 @@ namespace Vellelor.Logic
 			else
 			{
 				// Make sure the proposed change doesn't change hue by too much
-				double num = newColor.Hue - oldColor.Hue;
-				if( num > 180.0 )
-					num -= 360.0;
-				if( num < -180.0 )
-					num = 360.0 + num;
-				if( Math.Abs( num ) > settings.HueRange + settings.HueTolerance + Epsilon )
+				double hueShift = newColor.Hue - oldColor.Hue;
+				if( hueShift > 180.0 )
+					hueShift -= 360.0;
+				if( hueShift < -180.0 )
+					hueShift = 360.0 + hueShift;
+				if( Math.Abs( hueShift ) > settings.HueRange + settings.HueTolerance + Epsilon )
 				{
 					Trace.WriteLineIf( 
 						Vellelor.Properties.Settings.Default.ColorTransformDiagnoctics,

@@ -28,19 +28,19 @@ namespace Vellelor.Logic
                 int l = transform.GetLength(1);
                 int s = transform.GetLength(2);
                 // Total size is three bytes per entry; large dimensions can overflow int here.
-                int k = w * l * s * 3;
-                byte[] data = new byte[k];
+                int length = w * l * s * 3;
+                byte[] data = new byte[length];
                 int o = 0;
                 int delta1 = 0;
                 int delta2 = w * l * s;
                 int delta3 = w * l * s * 2;
-                for (int ws = 0; ws < w; ws++)
+                for (int i = 0; i < w; i++)
                 {
-                    for (int wl = 0; wl < l; wl++)
+                    for (int j = 0; j < l; j++)
                     {
-                        for (int ws2 = 0; ws2 < s; ws2++)
+                        for (int k = 0; k < s; k++)
                         {
-                            System.Drawing.Color color = transform[ws, wl, ws2];
+                            System.Drawing.Color color = transform[i, j, k];
                             data[o + delta1] = color.R;
                             data[o + delta2] = color.G;
                             data[o + delta3] = color.B;

@@ -939,10 +939,10 @@ namespace Vellelor.Logic
 
         public void ShowPrintingPreferences()
         {
-            using (PrintingPreferencesDialog ppd = new PrintingPreferencesDialog())
+            using (PrintingPreferencesDialog dialog = new PrintingPreferencesDialog())
             {
-                ppd.Document = printDocument;
-                ppd.ShowDialog();
+                dialog.Document = printDocument;
+                dialog.ShowDialog();
             }
         }
 
@@ -1219,8 +1219,8 @@ namespace Vellelor.Logic
         {
             // Every character must be a letter, digit, space, hyphen or underscore; an empty name
             // passes because TrueForAll holds on an empty array.
-            char[] chl = name.ToCharArray();
-            return Array.TrueForAll(chl, CreateValidateThemeNameCharPredicate());
+            char[] characters = name.ToCharArray();
+            return Array.TrueForAll(characters, CreateValidateThemeNameCharPredicate());
         }
 
         /// <summary>

@@ -73,7 +73,7 @@ namespace Vellelor.Palettes
 		{
 			bool rangeOk = true;
 			double hueShift;
-			double centerLightness = 0;
+			double neutralSaturation = 0;
 
 			if(value.Saturation < MinSaturation - 1e-6)
 				rangeOk = false;
@@ -95,16 +95,16 @@ namespace Vellelor.Palettes
 			// Checks 17 evenly spaced points on the neutral axis, lightness 0 to 1.
 			for(int i = 0; i < 17; i++)
 			{
-				double z = (double) i / 16.0;
+				double neutralLightness = (double) i / 16.0;
 				double distance = Geometry.Distance(
 					old.Saturation, old.Lightness,
-					centerLightness, z);
+					neutralSaturation, neutralLightness);
 				if(distance > 0)
 				{
 					// Rejects the value if either axis offset exceeds three times the base
 					// colour's distance from that point.
-					if(Math.Abs(value.Saturation - centerLightness) / distance > MaxNeutralCompression
-						|| Math.Abs(value.Lightness - z) / distance > MaxNeutralCompression)
+					if(Math.Abs(value.Saturation - neutralSaturation) / distance > MaxNeutralCompression
+						|| Math.Abs(value.Lightness - neutralLightness) / distance > MaxNeutralCompression)
 						rangeOk = false;
 				}
 			}

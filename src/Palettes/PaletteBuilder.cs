@@ -167,22 +167,21 @@ namespace Vellelor.Palettes {
 				// numberOfRows and numberOfColumns. Starting from the last index lets Math.Min
 				// find the smallest.
 				int top = numberOfRows - 1;
-				int height = 0;
+				int bottom = 0;
 				int left = numberOfColumns - 1;
-				int width = 0;
+				int right = 0;
 				for (int i = 0; i < currentGroup.Count; i++) {
 					int row, column;
 					Cell location = currentGroup[i];
 					row = location.Row;
 					column = currentGroup[i].Column;
 					top = Math.Min(top, row);
-					height = Math.Max(height, row);
+					bottom = Math.Max(bottom, row);
 					left = Math.Min(left, column);
-					width = Math.Max(width, column);
+					right = Math.Max(right, column);
 				}
-				// width and height hold the largest column and row, so the bounds end on them as
-				// AddGroup's do.
-				groups.Add(new Palette.Group(new Drawing.Rectangle(left, top, width - left, height - top), currentGroup.ToArray()));
+				// The bounds end on the last row and column, as AddGroup's do.
+				groups.Add(new Palette.Group(new Drawing.Rectangle(left, top, right - left, bottom - top), currentGroup.ToArray()));
 				// Later SetColor calls no longer join this group. Without an open group this
 				// method does nothing.
 				currentGroup = null;

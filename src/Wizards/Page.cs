@@ -157,32 +157,32 @@ namespace Vellelor.Wizards
         /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            Size size1 = base.GetPreferredSize(proposedSize);
-            Size size2 = Size.Empty;
+            Size baseSize = base.GetPreferredSize(proposedSize);
+            Size partsSize = Size.Empty;
 
             if (this.header != null)
-                size2.Height += this.header.Height +
+                partsSize.Height += this.header.Height +
                     this.header.Margin.Vertical;
 
             if (this.watermark != null)
-                size2.Width += this.watermark.Width +
+                partsSize.Width += this.watermark.Width +
                     this.watermark.Margin.Horizontal;
 
             if (this.title != null)
-                size2.Height += this.title.Height + this.title.Margin.Vertical;
+                partsSize.Height += this.title.Height + this.title.Margin.Vertical;
 
             if (this.description != null)
-                size2.Height += this.description.Height +
+                partsSize.Height += this.description.Height +
                     this.description.Margin.Vertical;
 
             if (this.panel != null)
             {
-                size2.Width += this.panel.Width + this.panel.Margin.Horizontal;
-                size2.Height += this.panel.Height + this.panel.Margin.Vertical;
+                partsSize.Width += this.panel.Width + this.panel.Margin.Horizontal;
+                partsSize.Height += this.panel.Height + this.panel.Margin.Vertical;
             }
 
-            return new Size(Math.Max(size1.Width, size2.Width),
-                Math.Max(size1.Height, size2.Height));
+            return new Size(Math.Max(baseSize.Width, partsSize.Width),
+                Math.Max(baseSize.Height, partsSize.Height));
         }
 
 
