@@ -1509,8 +1509,8 @@ namespace Vellelor.Logic
 						}
 					}
 				}
-				// 289 is 17*17, so these three lines invert the node numbering i*289 + j*17 + k.
-				int mr = tables[space].FmNodes[0] / 289;
+				// These three lines invert the node numbering used above for Node.
+				int mr = tables[space].FmNodes[0] / ( NumberOfNodes * NumberOfNodes );
 				int mg = ( tables[space].FmNodes[0] / NumberOfNodes ) % NumberOfNodes;
 				int mb = tables[space].FmNodes[0] % NumberOfNodes;
 				for( int i = 0; i < NumberOfNodes; i++ )

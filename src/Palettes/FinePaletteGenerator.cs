@@ -75,7 +75,7 @@ namespace Vellelor.Palettes
 			double hueShift;
 			double neutralSaturation = 0;
 
-			if(value.Saturation < MinSaturation - 1e-6)
+			if(value.Saturation < MinSaturation - Epsilon)
 				rangeOk = false;
 
 			if(Math.Abs(value.Saturation - old.Saturation) > SaturationRange + Epsilon
@@ -164,17 +164,17 @@ namespace Vellelor.Palettes
 					}
 				}
 
-				// Clamps the centre hue so two hue steps either way stay within 30 degrees of the
-				// base hue, measured the short way round, so 355 against 5 counts as -5.
+				// Clamps the centre hue so two hue steps either way stay within HueRange of the base
+				// hue, measured the short way round, so 355 against 5 counts as -5.
 				double centerHue = actual.Hue;
 				if(centerHue - baseHls.Hue > 180)
 					centerHue -= 360;
 				if(centerHue - baseHls.Hue < -180)
 					centerHue += 360;
-				if(centerHue + 2.0 * dH > baseHls.Hue + 30 - Epsilon)
-					centerHue = baseHls.Hue + 30 - 2.0 * dH;
-				if(centerHue - 2.0 * dH < baseHls.Hue - 30 - Epsilon)
-					centerHue = baseHls.Hue - 30 + 2.0 * dH;
+				if(centerHue + 2.0 * dH > baseHls.Hue + HueRange - Epsilon)
+					centerHue = baseHls.Hue + HueRange - 2.0 * dH;
+				if(centerHue - 2.0 * dH < baseHls.Hue - HueRange - Epsilon)
+					centerHue = baseHls.Hue - HueRange + 2.0 * dH;
 				actual.Hue = centerHue;
 				
 				

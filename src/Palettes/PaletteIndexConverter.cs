@@ -44,8 +44,8 @@ namespace Vellelor.Palettes
 
 		public override string ToString(int index)
 		{
-			// Negative indices map to an empty string, which FromString turns back into -1.
-			// Example: index 0 gives "1".
+			// Negative indices map to an empty string, which FromString turns back into
+			// Cell.EmptyIndex. Example: index 0 gives "1".
 			return index >= 0 ? (firstIndex + index).ToString(CultureInfo.InvariantCulture) : string.Empty;
 		}
 
@@ -65,7 +65,7 @@ namespace Vellelor.Palettes
 			}
 
 			// A null or empty string means no index, which mirrors ToString for negative input.
-			return -1;
+			return Cell.EmptyIndex;
 		}
 		#endregion
 	}
@@ -105,7 +105,7 @@ namespace Vellelor.Palettes
 				return result;
 			}
 
-			return -1;
+			return Cell.EmptyIndex;
 		}
 		#endregion
 	}
