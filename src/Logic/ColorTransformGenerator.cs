@@ -524,9 +524,9 @@ namespace Vellelor.Logic
 				{
 					for( int k = 0; k < NumberOfNodes; k++ )
 						table[i,j,k].Color = Color.FromArgb( 
-							(int) Vellelor.Utilities.Geometry.Clip( i * NumberOfCubes ),
-							(int) Vellelor.Utilities.Geometry.Clip( j * NumberOfCubes ),
-							(int) Vellelor.Utilities.Geometry.Clip( k * NumberOfCubes ) );
+							Vellelor.Utilities.Geometry.Clip( i * NumberOfCubes ),
+							Vellelor.Utilities.Geometry.Clip( j * NumberOfCubes ),
+							Vellelor.Utilities.Geometry.Clip( k * NumberOfCubes ) );
 				}
 			}
 			return table;
@@ -575,7 +575,7 @@ namespace Vellelor.Logic
 					for( int i = 0; i < NumberOfNodes; i++ )
 					{
 						// Steps the grey axis from lightness 0 to 1 in 16 equal parts.
-						double oldNeutralL = (double) i / (double) NumberOfCubes;
+						double oldNeutralL = (double) i / NumberOfCubes;
 						double distanceOld = Vellelor.Utilities.Geometry.Distance( oldColor.Saturation, oldColor.Lightness, neutralL, oldNeutralL );
 
 						if( distanceOld > 0 )
@@ -843,9 +843,9 @@ namespace Vellelor.Logic
 					// raw weighted totals.
 					if( sum == 0 ) sum = 1;
 					result = Color.FromArgb( 
-						(int) Vellelor.Utilities.Geometry.Clip( red / sum ),
-						(int) Vellelor.Utilities.Geometry.Clip( green / sum ),
-						(int) Vellelor.Utilities.Geometry.Clip( blue / sum ) );
+						Vellelor.Utilities.Geometry.Clip( red / sum ),
+						Vellelor.Utilities.Geometry.Clip( green / sum ),
+						Vellelor.Utilities.Geometry.Clip( blue / sum ) );
 					break;
 				}
 			}
@@ -933,15 +933,15 @@ namespace Vellelor.Logic
 
 			for( int i = 0; i < NumberOfNodes; i++ )
 			{
-				int red = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * i );
+				int red = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * i );
 				
 				for ( int j = 0; j < NumberOfNodes; j++ )
 				{
-					int green = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * j );
+					int green = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * j );
 					
 					for( int k = 0; k < NumberOfNodes; k++ )
 					{
-						int blue = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * k );
+						int blue = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * k );
 						int nodeno = NumberOfNodes * NumberOfNodes * i + NumberOfNodes * j + k;
 						Vellelor.Utilities.HlsColor vellelorAdjusted = Vellelor.Utilities.HlsColor.FromRgb( red, green, blue );
 						vellelorAdjusted.Hue += hueTurn;
@@ -1047,7 +1047,7 @@ namespace Vellelor.Logic
 								hueok = true;
 								// beta is 1 at the old hue and 0 at the wedge end, so how strongly
 								// a node moves fades with its hue distance.
-								beta = ((double)vellelorAdjusted.Hue-(double)HueDifPlus)/((double)oldColor.Hue-(double)HueDifPlus);
+								beta = (vellelorAdjusted.Hue-HueDifPlus)/(oldColor.Hue-HueDifPlus);
 								vellelorMappedG.Lightness = vellelorAdjusted.Lightness + beta * ( vellelorMappedG.Lightness - vellelorAdjusted.Lightness );
 								vellelorMappedG.Saturation = vellelorAdjusted.Saturation + beta * ( vellelorMappedG.Saturation - vellelorAdjusted.Saturation );
 
@@ -1097,7 +1097,7 @@ namespace Vellelor.Logic
 								vellelorAdjusted.Hue<=(oldColor.Hue) && vellelorAdjusted.Hue>=(HueDifMinus)))
 							{
 								hueok = true;
-								beta = ((double)vellelorAdjusted.Hue-(double)HueDifMinus)/((double)oldColor.Hue-(double)HueDifMinus);
+								beta = (vellelorAdjusted.Hue-HueDifMinus)/(oldColor.Hue-HueDifMinus);
 								vellelorMappedG.Lightness = vellelorAdjusted.Lightness + beta * ( vellelorMappedG.Lightness - vellelorAdjusted.Lightness );
 								vellelorMappedG.Saturation = vellelorAdjusted.Saturation + beta * ( vellelorMappedG.Saturation - vellelorAdjusted.Saturation );
 								if(alpha>0.0)
@@ -1256,15 +1256,15 @@ namespace Vellelor.Logic
 			double[] singles = new double[iteration];
 			for( int i = 0; i < NumberOfNodes; i++ )
 			{
-				int red = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * i );
+				int red = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * i );
 				
 				for ( int j = 0; j < NumberOfNodes; j++ )
 				{
-					int green = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * j );
+					int green = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * j );
 					
 					for( int k = 0; k < NumberOfNodes; k++ )
 					{
-						int blue = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * k );
+						int blue = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * k );
 						int nodeno = NumberOfNodes * NumberOfNodes * i + NumberOfNodes * j + k;
 						bool adjacent = false;
 
@@ -1311,13 +1311,13 @@ namespace Vellelor.Logic
 											sum = 0.0; 
 											break;
 										}
-										sum = sum + ((double)1.0/singles[n-1]);
+										sum = sum + (1.0/singles[n-1]);
 									}
 								}
 
 								// sum becomes the harmonic combination of the earlier distances,
 								// so many nearby earlier replacements pull harder.
-								if( sum > 0.0 ) sum = ((double)1.0 / sum);
+								if( sum > 0.0 ) sum = (1.0 / sum);
 								double totaldis = singles[iteration-1];
 								double total = sum + totaldis;
 
@@ -1437,14 +1437,14 @@ namespace Vellelor.Logic
 				int bestCurve = 0;
 				for ( int i = 0; i < NumberOfNodes; i++ )
 				{
-					int r = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * i );
+					int r = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * i );
 					for ( int j = 0; j < NumberOfNodes; j++ )
 					{
-						int g = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * j );
+						int g = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * j );
 						for ( int k = 0; k < NumberOfNodes; k++ )
 						{
 
-							int b = (int) Vellelor.Utilities.Geometry.Clip( NumberOfCubes * k );
+							int b = Vellelor.Utilities.Geometry.Clip( NumberOfCubes * k );
 							int Node = NumberOfNodes * NumberOfNodes * i + NumberOfNodes * j + k;
 							Color cMEU = tables[iteration][i,j,k].Color;
 							int n = cMEU.R - r;

@@ -1652,7 +1652,7 @@ namespace Vellelor.Logic
             try
             {
                 paperSources = new PaperSource[printDocument.PrinterSettings.PaperSources.Count];
-                ((System.Collections.ICollection)printDocument.PrinterSettings.PaperSources).CopyTo(paperSources, 0);
+                printDocument.PrinterSettings.PaperSources.CopyTo(paperSources, 0);
                 PaperSource paperSource = printDocument.PrinterSettings.DefaultPageSettings.PaperSource;
                 // Sources are matched by RawKind so the printer's current default source is
                 // preselected, else the first, else -1.

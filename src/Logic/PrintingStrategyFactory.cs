@@ -11,7 +11,7 @@ namespace Vellelor.Logic {
 	public abstract class PrintStrategy {
 		protected virtual RectangleF GetAdjustedBounds(PageSettings pageSettings) {
 			// make sure the bounds are relative to the margins
-			RectangleF adjustedBounds = (RectangleF)pageSettings.Bounds;
+			RectangleF adjustedBounds = pageSettings.Bounds;
 			// Page bounds include the unprintable area, so shifting by the hard margins puts the
 			// origin where drawing starts.
 			adjustedBounds.Offset(-pageSettings.HardMarginX, -pageSettings.HardMarginY);

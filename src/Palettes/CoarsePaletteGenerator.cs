@@ -60,7 +60,7 @@ namespace Vellelor.Palettes
             // base colour has zero distance and is skipped to avoid dividing by zero.
             for (int n = 0; n <= 16; n++)
             {
-                double neutralLightness = (double)n / 16.0;
+                double neutralLightness = n / 16.0;
                 double oldDistance = Geometry.Distance(old.Saturation, old.Lightness, neutralSaturation, neutralLightness);
                 if (oldDistance > 0.0)
                 {
@@ -184,16 +184,16 @@ namespace Vellelor.Palettes
 				Cell focus = Cell.Empty;
 				double distance = Int32.MaxValue;
 				for (int j = 0; j < 8; j++) {
-					result.Saturation = 1.0 - ((double)j / 8.0);
+					result.Saturation = 1.0 - (j / 8.0);
 					// For j = 0 the step is 60/8 = 7.5 degrees across 9 hues, giving base hue -30
 					// to +30.
-					double hueStep = 2.0 * HueRange / ((double)(8 - j));
+					double hueStep = 2.0 * HueRange / (8 - j);
 					int oddEvenCount = 9 - j;
 					for (int oe = 0; oe <= j; oe++) {
 						// For j = 2 the rows get lightness 0.625, 0.5 and 0.375.
-						result.Lightness = 0.5 + ((double)j / 8.0) / 2.0 - (double)oe / 8.0;
+						result.Lightness = 0.5 + (j / 8.0) / 2.0 - oe / 8.0;
 						for (int oec = 0; oec < oddEvenCount; oec++) {
-						    result.Hue = baseHls.Hue - hueStep * ((double)(oddEvenCount - 1) / 2.0) + ((double)oec * hueStep);
+						    result.Hue = baseHls.Hue - hueStep * ((oddEvenCount - 1) / 2.0) + (oec * hueStep);
 						    Color color;
 						    Cell cell = GetLocation(j, oe, oec);
 						    // IsInRange may rewrite result.Hue, so the colour is read only after

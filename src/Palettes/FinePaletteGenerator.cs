@@ -95,7 +95,7 @@ namespace Vellelor.Palettes
 			// Checks 17 evenly spaced points on the neutral axis, lightness 0 to 1.
 			for(int i = 0; i < 17; i++)
 			{
-				double neutralLightness = (double) i / 16.0;
+				double neutralLightness = i / 16.0;
 				double distance = Geometry.Distance(
 					old.Saturation, old.Lightness,
 					neutralSaturation, neutralLightness);

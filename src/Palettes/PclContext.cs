@@ -144,7 +144,7 @@ namespace Vellelor.Palettes
 					{
 						// The paper type's raw kind is used as the key into the device's table of
 						// media type names.
-						value = device.PclConfiguration.PaperTypes[(int)paperType.RawKind];
+						value = device.PclConfiguration.PaperTypes[paperType.RawKind];
 						if(string.IsNullOrEmpty(value) == false)
 						{
 							parameters.MediaType = value;
