@@ -1355,7 +1355,6 @@ namespace Vellelor.Logic
 		/// </summary>
 		private static int CurvatureRGB( TableInfo[] tables, int iteration, int i, int j, int k )
 		{
-			int totalcurv;
 			int node001, node100, node010;
 			int ir001, ir010, ir100, ir_100, ir0_10, ir00_1;
 			int rr001, rr010, rr100;
@@ -1405,8 +1404,7 @@ namespace Vellelor.Logic
 				node100 = node100 + ( ir001 - rr100 ) + ( ir00_1 - rr100 );
 			if ( rr100 > 0 && rr100 - ir001 >= 0 && rr100 - ir00_1 >= 0 )
 				node100 = node100 + ( rr100 - ir001 ) + ( rr100 - ir00_1 );
-			totalcurv = node001 + node010 + node100;
-			return totalcurv;
+			return node001 + node010 + node100;
 		}
 		private static double SubtractHue( double H1, double H2 )
 		{

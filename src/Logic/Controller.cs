@@ -1501,12 +1501,10 @@ namespace Vellelor.Logic
         /// </summary>
         private void UpdatePrinters()
         {
-            PrinterEnumerator printerEnumeration = new PrinterEnumerator();
-            printers = printerEnumeration.Enumerate();
+            printers = new PrinterEnumerator().Enumerate();
             if (printers.Length > 0)
             {
-                Predicate<Printer> predicate = CreatePrinterPredicate();
-                int index = Array.FindIndex(printers, predicate);
+                int index = Array.FindIndex(printers, CreatePrinterPredicate());
                 // The printer last used is preselected; if it is gone, the first printer is
                 // chosen, and with no printers the index is -1, which blocks Next.
                 printerIndex = (index >= 0) ? index : 0;
@@ -1528,12 +1526,10 @@ namespace Vellelor.Logic
 
         private void UpdateBaseThemes(Printer printer)
         {
-            BaseThemeEnumerator themeEnumeration = new BaseThemeEnumerator(printer);
-            baseThemes = themeEnumeration.Enumerate();
+            baseThemes = new BaseThemeEnumerator(printer).Enumerate();
             if (baseThemes.Length > 0)
             {
-                Predicate<BaseTheme> predicate = CreateThemePredicate();
-                int index = Array.FindIndex(baseThemes, predicate);
+                int index = Array.FindIndex(baseThemes, CreateThemePredicate());
                 // The last used base theme is preselected, else the first; -1 when the printer has
                 // none.
                 baseThemeIndex = (index >= 0) ? index : 0;
@@ -1622,12 +1618,10 @@ namespace Vellelor.Logic
 
         private void UpdateExistingThemes(Printer printer)
         {
-            ThemeEnumerator themeEnumeration = new ThemeEnumerator(printer);
-            existingThemes = themeEnumeration.Enumerate();
+            existingThemes = new ThemeEnumerator(printer).Enumerate();
             if (existingThemes.Length > 0)
             {
-                Predicate<string> predicate = CreateExistingThemePredicate();
-                int index = Array.FindIndex(existingThemes, predicate);
+                int index = Array.FindIndex(existingThemes, CreateExistingThemePredicate());
                 // The last edited theme is preselected, else the first; -1 when none exist, which
                 // also disables Modify and Delete.
                 existingThemeIndex = (index >= 0) ? index : 0;

@@ -174,21 +174,21 @@ namespace Vellelor.Palettes
         {
             // A null Graphics marks the context as already disposed, so a second call does
             // nothing.
-            if ((graphics != null))
+            if (graphics != null)
             {
                 // When called from the finalizer, the font, brush and pen are left alone, because
                 // they may already have been finalized.
                 if (disposing)
                 {
-                    if ((font != null))
+                    if (font != null)
                     {
                         font.Dispose();
                     }
-                    if ((brush != null))
+                    if (brush != null)
                     {
                         brush.Dispose();
                     }
-                    if ((pen != null))
+                    if (pen != null)
                     {
                         pen.Dispose();
                     }

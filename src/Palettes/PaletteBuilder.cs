@@ -171,14 +171,11 @@ namespace Vellelor.Palettes {
 				int left = numberOfColumns - 1;
 				int right = 0;
 				for (int i = 0; i < currentGroup.Count; i++) {
-					int row, column;
 					Cell location = currentGroup[i];
-					row = location.Row;
-					column = currentGroup[i].Column;
-					top = Math.Min(top, row);
-					bottom = Math.Max(bottom, row);
-					left = Math.Min(left, column);
-					right = Math.Max(right, column);
+					top = Math.Min(top, location.Row);
+					bottom = Math.Max(bottom, location.Row);
+					left = Math.Min(left, location.Column);
+					right = Math.Max(right, location.Column);
 				}
 				// The bounds end on the last row and column, as AddGroup's do.
 				groups.Add(new Palette.Group(new Drawing.Rectangle(left, top, right - left, bottom - top), currentGroup.ToArray()));

@@ -314,8 +314,7 @@ namespace Vellelor.Palettes
 
             protected override System.ComponentModel.IComponent[] CreateComponentsCore(System.ComponentModel.Design.IDesignerHost host, System.Collections.IDictionary defaultValues)
             {
-                System.ComponentModel.IComponent[] createdComponents = base.CreateComponentsCore(host, defaultValues);
-                return createdComponents;
+                return base.CreateComponentsCore(host, defaultValues);
             }
         }
     }

@@ -720,12 +720,9 @@ namespace Vellelor.Palettes
 				(float)font.FontFamily.GetEmHeight(font.Style) *
 				font.Size;
 
-			PointF location, regionLocation;
 			// The first character's box sets the text position. DrawString passes no empty string,
 			// so there is always one.
-			RectangleF regionBounds = regions[0].GetBounds(this.context);
-			regionLocation = regionBounds.Location;
-			location = regionLocation;
+			PointF location = regions[0].GetBounds(this.context).Location;
 			// The cell ascent scaled to the font size moves the point from the top of the cell
 			// down to the baseline. For example, an ascent of 1854 with an em height of 2048 at
 			// size 20 gives about 18.1.

@@ -1104,9 +1104,7 @@ namespace Vellelor.Printing
             }
             // Strings are converted by Tools.StringToBytes and written as raw bytes with no length
             // prefix. TextArgument writes the length itself beforehand.
-            Byte[] bytes = Tools.StringToBytes((String)obj);
-
-            WriteBytes(writer, bytes);
+            WriteBytes(writer, Tools.StringToBytes((String)obj));
         }
 
         private static void WriteBytes(BinaryWriter writer, Object obj)
@@ -1115,9 +1113,7 @@ namespace Vellelor.Printing
             {
                 throw new ArgumentException();
             }
-            Byte[] bytes = (Byte[])obj;
-
-            WriteBytes(writer, bytes);
+            WriteBytes(writer, (Byte[])obj);
         }
 
         #endregion

@@ -254,9 +254,7 @@ namespace Vellelor.Printing
     {
       // value.ToString() throws NullReferenceException when value is a null reference. The
       // resulting string is stored as given, with no quoting or escaping.
-      Pjl.Modifier modifier = new Pjl.Modifier(name, value.ToString());
-
-      return modifier;
+      return new Pjl.Modifier(name, value.ToString());
     }
 
     /// <summary>
@@ -267,9 +265,7 @@ namespace Vellelor.Printing
     static public Pjl.Option CreateOption<T>(string name, T value)
     {
       // Same rule as CreateModifier: a null reference value throws, and the text is used verbatim.
-      Pjl.Option option = new Pjl.Option(name, value.ToString());
-
-      return option;
+      return new Pjl.Option(name, value.ToString());
     }
 
     /// <summary>
