@@ -9,7 +9,7 @@ namespace Vellelor.Logic
     {
         public enum Format : int
         {
-            Cxf = 0x0,
+            Cxf = 0,
             Pjl = 1,
         }
 

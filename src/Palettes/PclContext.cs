@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-
-using static Vellelor.Printing.Pcl;
 
 namespace Vellelor.Palettes
 {
@@ -119,7 +116,7 @@ namespace Vellelor.Palettes
 					parameters.MediaSize = mediaSize;
 				else
 					parameters.SetCustomMediaSize(new Size(settings.DefaultPageSettings.PaperSize.Width * 254 / 100,
-						settings.DefaultPageSettings.PaperSize.Height * 254 / 100), Printing.Pcl.Units.TenthsOfAMillimeter);
+						settings.DefaultPageSettings.PaperSize.Height * 254 / 100), Units.TenthsOfAMillimeter);
 
 				if(device != null)
 				{
