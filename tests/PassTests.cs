@@ -32,6 +32,7 @@ namespace Vellelor.Tests
                 Assert.Equal("pagePrintPalette", wizard.Page);
                 Assert.False(wizard.CanNext);
                 wizard.Get<ComboBox>("comboPaperType").SelectedIndex = 2;
+                wizard.Get<ComboBox>("comboPaperSource").SelectedIndex = 1;
                 wizard.Validate();
                 StandInPrinters.Clear(printer.Name);
                 wizard.Print();
@@ -39,6 +40,7 @@ namespace Vellelor.Tests
                 byte[] coarse = StandInPrinters.Output(printer.Name);
                 Assert.True(StandInPrinters.IndexOf(coarse, (byte)'s', (byte)'s', (byte)'y', 0xF8, 39) > 0, "glossy media type");
                 Assert.True(StandInPrinters.IndexOf(coarse, 0xC0, 11, 0xF8, 120) > 0, "Adobe RGB colour treatment");
+                Assert.True(StandInPrinters.IndexOf(coarse, 0xC0, 2, 0xF8, 38) > 0, "manual feed media source");
 
                 wizard.Next();
                 Assert.Equal("pageMatchColor", wizard.Page);

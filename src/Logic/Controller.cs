@@ -1646,7 +1646,8 @@ namespace Vellelor.Logic
             try
             {
                 paperSources = new PaperSource[printDocument.PrinterSettings.PaperSources.Count];
-                printDocument.PrinterSettings.PaperSources.CopyTo(paperSources, 0);
+                // Through ICollection: Mono's typed CopyTo throws NotImplementedException.
+                ((System.Collections.ICollection)printDocument.PrinterSettings.PaperSources).CopyTo(paperSources, 0);
                 PaperSource paperSource = printDocument.PrinterSettings.DefaultPageSettings.PaperSource;
                 // Sources are matched by RawKind so the printer's current default source is
                 // preselected, else the first, else -1.
