@@ -49,7 +49,7 @@ namespace Vellelor.Wizards
 				}
 				this.ClearHistory();
 				this.page = null;
-				Enter(this.controller.Start());
+				EnterPage(this.controller.Start());
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace Vellelor.Wizards
 			}
 		}
 
-		private void Enter(Page next)
+		private void EnterPage(Page next)
 		{
 			if (next != null)
 			{
@@ -142,7 +142,7 @@ namespace Vellelor.Wizards
 			{
 				this.page.Commit(EventArgs.Empty);
 				this.page.Deactivate(EventArgs.Empty);
-				Enter(next);
+				EnterPage(next);
 			}
 		}
 

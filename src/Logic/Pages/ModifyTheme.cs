@@ -144,7 +144,7 @@ namespace Vellelor.Logic.Pages {
 		/// <returns>
 		/// The controller's instance.
 		/// </returns>
-		Logic.Controller Controller {
+		new Logic.Controller Controller {
 			// Null when the wizard's controller is of another type, which is why every override
 			// checks for null first.
 			get { return base.Controller as Logic.Controller; }

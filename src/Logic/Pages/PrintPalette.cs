@@ -74,7 +74,7 @@ namespace Vellelor.Logic.Pages
 
         #region Controller Stuff
 
-        private Controller Controller
+        private new Controller Controller
         {
             get { return base.Controller as Controller; }
         }

@@ -165,7 +165,7 @@ namespace Vellelor.Logic.Pages
         /// Null when the wizard's controller is not this Controller type, which is why every
         /// override checks it first.
         /// </summary>
-        private Controller Controller { get { return base.Controller as Controller; } }
+        private new Controller Controller { get { return base.Controller as Controller; } }
 
         private void comboTheme_KeyPress(object sender, KeyPressEventArgs e)
         {

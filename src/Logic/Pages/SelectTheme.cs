@@ -206,7 +206,7 @@ namespace Vellelor.Logic.Pages
 
         // Private Properties
 
-        private Logic.Controller Controller { get { return base.Controller as Logic.Controller; } }
+        private new Logic.Controller Controller { get { return base.Controller as Logic.Controller; } }
         // Expose the hosting controller under a specific type.
 
         private void radio_CheckedChanged(Object sender, EventArgs e)
